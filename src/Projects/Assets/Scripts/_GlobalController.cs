@@ -1,0 +1,56 @@
+using GoogleMobileAds.Api;
+using UnityEngine;
+
+public class _GlobalController : MonoBehaviour
+{
+    private static _GlobalController instance;
+
+    public static _GlobalController Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                new _GlobalController();
+            }
+            return instance;
+        }
+    }
+
+    //ADS
+    private ADSComponent _adsComponent;
+    public AdPosition _bannerPos;
+    public bool _ShowBannerImitation = true;
+
+    // Other
+    private SceneManagerBro _sceneManagerBro;
+    private AppModel _appModel;
+
+    void Start ()
+    {
+        if (instance == null)
+        {
+            instance = this;
+            InitGlobal();
+        }
+        else
+        {
+            Destroy(this.gameObject);
+        }
+    }
+
+    private void InitGlobal()
+    {
+        DontDestroyOnLoad(this.gameObject);
+
+        _appModel = new AppModel();
+
+        _adsComponent = new ADSComponent(_bannerPos);
+
+        _sceneManagerBro = new SceneManagerBro();
+    }
+
+    private void OnGUI()
+    {
+    }
+}
