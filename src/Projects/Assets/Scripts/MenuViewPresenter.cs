@@ -16,6 +16,7 @@ public class MenuViewPresenter : ExtendedBaseViewMoveScreens
 
     void Start()
     {
+        currentScreen = 0; // panels of a fresh menu stand on the first screen
         if (IsAnchorExists())
         {
             ChangeBannerToBottom();

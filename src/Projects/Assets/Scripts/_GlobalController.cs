@@ -52,5 +52,11 @@ public class _GlobalController : MonoBehaviour
 
     private void OnGUI()
     {
+        if (_ShowBannerImitation)
+        {
+            float height = Screen.height / 10f;
+            float y = ADSComponent.Instance.bannerPos == AdPosition.Top ? 0 : Screen.height - height;
+            GUI.Box(new Rect(0, y, Screen.width, height), "Banner");
+        }
     }
 }
