@@ -23,6 +23,7 @@ public class GameTests
         Engine.Reset();
         foreach (var type in singletons) Static(type, "instance").SetValue(null, null);
         Static(typeof(ShopMinion), "OnClicked").SetValue(null, null);
+        ExtendedBaseViewMoveScreens.currentScreen = 0;
         Advertisement.result = ShowResult.Finished;
         Console.SetOut(output);
         Program.Start();
@@ -80,8 +81,10 @@ public class GameTests
     }
 
     [Theory]
+    [InlineData("0", true)]
     [InlineData("2", true)]
     [InlineData("3", false)]
+    [InlineData("4", true)]
     public void HeldSpinnerSpeedsUpToItsTopThenSlowsToAStop(string spinner, bool trails)
     {
         Open(spinner);
