@@ -71,6 +71,20 @@ public class GameTests
     }
 
     [Fact]
+    public void InstanceIsTheScenesControllerOrANewOneEvenBeforeItStarts()
+    {
+        foreach (bool inScene in new[] { true, false })
+        {
+            Engine.Reset();
+            Static(typeof(_GlobalController), "instance").SetValue(null, null);
+            if (inScene) Program.Build("menu");
+            var read = _GlobalController.Instance;
+            Engine.Frame();
+            Assert.Equal((inScene ? "Global" : "_GlobalController", read), (read.gameObject.name, UnityEngine.Object.FindObjectsOfType<_GlobalController>().Single()));
+        }
+    }
+
+    [Fact]
     public void OpeningASpinnerShowsOnlyItWithTheBannerOnTop()
     {
         Open("2");
@@ -235,14 +249,17 @@ public class GameTests
         camera.HideOrShowCamera();
         Assert.Equal(("Back Camera", 1f, false, false), State());
 
-        var devices = WebCamTexture.devices;
-        WebCamTexture.devices = new[] { new WebCamDevice("Only Camera") };
-        Load(Game.GoHome);
-        Open("0");
-        WebCamTexture.devices = devices;
-        camera = Find<CameraComponent>("Camera");
-        camera.SwichCamForMaterial();
-        Assert.Equal(("Only Camera", 1f, true, false), State());
+        foreach (var only in new[] { new[] { new WebCamDevice("Only Camera") }, new WebCamDevice[0] })
+        {
+            var devices = WebCamTexture.devices;
+            WebCamTexture.devices = only;
+            Load(Game.GoHome);
+            Open("0");
+            WebCamTexture.devices = devices;
+            camera = Find<CameraComponent>("Camera");
+            camera.SwichCamForMaterial();
+            Assert.Equal((only.FirstOrDefault().name, 1f, true, false), State());
+        }
     }
 
     [Fact]

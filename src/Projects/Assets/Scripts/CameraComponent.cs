@@ -13,7 +13,10 @@ public class CameraComponent : MonoBehaviour {
     {
         devices = WebCamTexture.devices;
         mCamera = new WebCamTexture(Screen.width, Screen.height);
-        mCamera.deviceName = devices[0].name;
+        if (devices.Length > 0)
+        {
+            mCamera.deviceName = devices[0].name;
+        }
         camMaterial = Resources.Load<Material>("CameraMaterial");
         camMaterial.mainTexture = mCamera;
 

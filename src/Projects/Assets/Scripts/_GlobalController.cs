@@ -11,7 +11,7 @@ public class _GlobalController : MonoBehaviour
         {
             if (instance == null)
             {
-                new _GlobalController();
+                instance = FindObjectOfType<_GlobalController>() ?? new GameObject("_GlobalController").AddComponent<_GlobalController>();
             }
             return instance;
         }
@@ -28,7 +28,7 @@ public class _GlobalController : MonoBehaviour
 
     void Start ()
     {
-        if (instance == null)
+        if (instance == null || instance == this)
         {
             instance = this;
             InitGlobal();
