@@ -42,9 +42,9 @@ public class GameViewPresenter : BaseViewPresenter
 
     private void InitScene()
     {
-        foreach (GameObject spnr in spinners)
+        foreach (GameObject spinner in spinners)
         {
-            spnr.SetActive(false);
+            spinner.SetActive(false);
         }
         chosenSpinner = spinners[AppModel.Instance.scenePrefsIndex].GetComponent<RectTransform>();
         spinners[AppModel.Instance.scenePrefsIndex].SetActive(true);
