@@ -116,7 +116,6 @@ namespace UnityEngine
             transform = AddComponent<RectTransform>();
         }
 
-        public GameObject gameObject => this;
         public bool activeInHierarchy => active;
 
         public static GameObject Find(string name)

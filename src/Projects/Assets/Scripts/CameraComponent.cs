@@ -21,7 +21,6 @@ public class CameraComponent : MonoBehaviour {
         camMaterial.mainTexture = mCamera;
 
         MyQuad.GetComponent<MeshRenderer>().material = camMaterial;
-        MyQuad.localScale = new Vector3(MyQuad.localScale.x, MyQuad.localScale.y, MyQuad.localScale.z);
         if (Mathf.Round(MyQuad.eulerAngles.z) != 270f)
         {
             Debug.LogError("Remember to rotate RawImage to (0,0,270) !");
@@ -49,7 +48,7 @@ public class CameraComponent : MonoBehaviour {
 
     public void HideOrShowCamera()// For Game Scene button
     {
-        background.gameObject.SetActive(!background.gameObject.activeInHierarchy);
+        background.SetActive(!background.activeInHierarchy);
         MyQuad.gameObject.SetActive(!MyQuad.gameObject.activeInHierarchy);
         if (MyQuad.gameObject.activeInHierarchy)
         {
