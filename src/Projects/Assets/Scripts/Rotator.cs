@@ -8,8 +8,6 @@ public class Rotator : MonoBehaviour
     public float speed;
     public bool clockwise;
 
-    private GameViewPresenter _presenter;
-
     void Start ()
     {
         uiTrans = this.gameObject.GetComponent<RectTransform>();
