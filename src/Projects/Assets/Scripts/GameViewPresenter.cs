@@ -122,7 +122,7 @@ public class GameViewPresenter : BaseViewPresenter
         {
             SmoothSpeedUp();
         }
-        else if (speed > 0 && !isOn)
+        else if (speed > 0)
         {
             SmoothSpeedDown();
         }

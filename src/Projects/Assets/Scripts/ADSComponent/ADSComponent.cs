@@ -57,7 +57,7 @@ public class ADSComponent
     {
         if (show)
             bannerView.Show();
-        else if (!show)
+        else
             bannerView.Hide();
     }
 
