@@ -26,7 +26,7 @@ public class ExtendedBaseViewMoveScreens : BaseViewPresenter
         GameObject.Find("Fader").GetComponent<Animator>().SetTrigger("FadeIn");
     }
 
-    // Script for aNIMATION eVENT
+    // Script for Animation Event
     public void ResolveFaderDirection()
     {
         Debug.Log(currentScreen);

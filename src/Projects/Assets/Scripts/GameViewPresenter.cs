@@ -81,7 +81,7 @@ public class GameViewPresenter : BaseViewPresenter
 
     private void SmoothSpeedUp()
     {
-        if (speed <= 2500) // Constrol speed
+        if (speed <= 2500) // Control speed
         {
             speed += 20;
 
@@ -109,7 +109,7 @@ public class GameViewPresenter : BaseViewPresenter
             speed -= 10;
         }
 
-        if (speed <= 0) // Constrol speed
+        if (speed <= 0) // Control speed
         {
             speed = 0;
             ActivateTrails(false);

@@ -4,7 +4,7 @@ public class MenuViewPresenter : ExtendedBaseViewMoveScreens
 {
     public GameObject OriginImage;
 
-    //for pther Scene Animation
+    //for other Scene Animation
     public GameObject Skin;
     public GameObject Holes;
 
