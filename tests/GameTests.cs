@@ -249,9 +249,9 @@ public class GameTests
         camera.HideOrShowCamera();
         Assert.Equal(("Back Camera", 1f, false, false), State());
 
+        var devices = WebCamTexture.devices;
         foreach (var only in new[] { new[] { new WebCamDevice("Only Camera") }, new WebCamDevice[0] })
         {
-            var devices = WebCamTexture.devices;
             WebCamTexture.devices = only;
             Load(Game.GoHome);
             Open("0");
